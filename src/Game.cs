@@ -607,7 +607,7 @@ public class AndroidGamePaymentManager : MonoBehaviour
 	{
 		if (SA_Singleton<AndroidInAppPurchaseManager>.instance.inventory.IsProductPurchased("android.test.purchased"))
 		{
-			GPaymnetManagerExample.consume("android.test.purchased");
+			consume("android.test.purchased");
 
 		}
 		else {

@@ -1,0 +1,7 @@
+// Stand-in for the Chartboost ads handler.
+using UnityEngine;
+
+public class ChartboostHandler : MonoBehaviour
+{
+	public delegate void RewardVideoCompletedCallback(string location, int reward);
+}

@@ -1,0 +1,6 @@
+// Stand-in for the Umeng analytics handler.
+using UnityEngine;
+
+public class UmengHandler : MonoBehaviour
+{
+}
