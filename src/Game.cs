@@ -109,8 +109,8 @@ public class Game : MonoBehaviour
 
     private void InitScreenLockedSetting()
     {
-        // A value of -1 keeps the screen from sleeping while the game runs.
-        Screen.sleepTimeout = -1;
+        // Keeps the screen from sleeping while the game runs.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
 
 	private void InitNormalObjects()
